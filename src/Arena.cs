@@ -106,7 +106,7 @@ public class Arena : MonoBehaviour {
 	void OnApplicationPause(bool pause) {
 		if (pause) {
 			pausedAt = System.DateTime.Now;
-		} else {
+		} else if (pausedAt != default(DateTime)) {
 			//app resume
 			System.TimeSpan time = System.DateTime.Now.Subtract(pausedAt);
 			TimeLeft -= (float)time.TotalSeconds;
@@ -376,6 +376,9 @@ public class Arena : MonoBehaviour {
 	}
 
 	public void Submit() {
+		if (OnQuestion >= cognifightData.QuizList[0].CognifightsQuestionsList.Count) {
+			return;
+		}
 		zeroInputButton.Select();
 		if(PlayerPrefs.GetInt("Sound_Effects") == 2) {
 			audioClick.Play();

@@ -202,7 +202,8 @@ namespace UnityEngine {
 		}
 
 		/// <summary>
-		/// One frame: Start for each shown script not yet started, then Update for each shown script.
+		/// One frame: Start and then, as Unity does, OnApplicationPause(false) for each shown script not
+		/// yet started, then Update for each shown script.
 		/// </summary>
 		public static void Frame(float deltaTime, params KeyCode[] keys) {
 			Time.deltaTime = deltaTime;
@@ -212,6 +213,7 @@ namespace UnityEngine {
 			foreach (MonoBehaviour behaviour in behaviours.FindAll(behaviour => behaviour.gameObject.active && !started.Contains(behaviour))) {
 				started.Add(behaviour);
 				Send(behaviour, "Start");
+				Send(behaviour, "OnApplicationPause", false);
 			}
 			foreach (MonoBehaviour behaviour in behaviours.FindAll(behaviour => behaviour.gameObject.active)) {
 				Send(behaviour, "Update");
