@@ -105,11 +105,10 @@ public class Arena : MonoBehaviour {
 	/// </summary>
 	void OnApplicationPause(bool pause) {
 		if (pause) {
-			pausedAt = System.DateTime.Now;
+			pausedAt = DateTime.Now;
 		} else if (pausedAt != default(DateTime)) {
 			//app resume
-			System.TimeSpan time = System.DateTime.Now.Subtract(pausedAt);
-			TimeLeft -= (float)time.TotalSeconds;
+			TimeLeft -= (float)DateTime.Now.Subtract(pausedAt).TotalSeconds;
 		}
 	}
 
@@ -123,7 +122,7 @@ public class Arena : MonoBehaviour {
         
 		// A negative TimeLeft means the round cannot start yet, so the waiting panel is shown
 		// instead of questions.
-		if ((double)index.QuizList[0].TimeLeft >= 0.0) {
+		if (index.QuizList[0].TimeLeft >= 0) {
             // A list under 98 questions is not played; a new battle is requested instead.
             if (index.QuizList[0].CognifightsQuestionsList.Count < 98) {
                 gameController.RequestBattle();
@@ -278,7 +277,7 @@ public class Arena : MonoBehaviour {
 					scorePanel.gameObject.SetActive(true);
 					scorePanel.Score(correct, wrong, skipped, streaks, completed, 0);
 				
-					gameController.PostScore(cognifightData.QuizList[0].QuizID, correct, wrong, skipped, streaks, nameInput.text.ToString());
+					gameController.PostScore(cognifightData.QuizList[0].QuizID, correct, wrong, skipped, streaks, nameInput.text);
 					gameController.ShowTopBanner();
 					
 					TimeLeft = 46;
