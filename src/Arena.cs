@@ -112,7 +112,7 @@ public class Arena : MonoBehaviour {
 		}
 	}
 
-    public void InitBattle(CognifightData index)
+    public void InitBattle(CognifightData battleData)
     {
         scoreStreaksUI.ResetScore();
         
@@ -122,9 +122,9 @@ public class Arena : MonoBehaviour {
         
 		// A negative TimeLeft means the round cannot start yet, so the waiting panel is shown
 		// instead of questions.
-		if (index.QuizList[0].TimeLeft >= 0) {
+		if (battleData.QuizList[0].TimeLeft >= 0) {
             // A list under 98 questions is not played; a new battle is requested instead.
-            if (index.QuizList[0].CognifightsQuestionsList.Count < 98) {
+            if (battleData.QuizList[0].CognifightsQuestionsList.Count < 98) {
                 gameController.RequestBattle();
             } else {
                 streaks = 0;
@@ -135,10 +135,10 @@ public class Arena : MonoBehaviour {
                 OnQuestion = 0;
                 // cognifightData must be set before SetupQuestion, which reads the question list
                 // from it.
-                cognifightData = index;
+                cognifightData = battleData;
                 SetupQuestion(OnQuestion);
-                TimeLeft = index.QuizList[0].TimeLeft;
-                Debug.Log("Time:" + index.QuizList[0].TimeLeft);
+                TimeLeft = battleData.QuizList[0].TimeLeft;
+                Debug.Log("Time:" + battleData.QuizList[0].TimeLeft);
                 this.activeGame = true;
             }
         } else {
@@ -146,7 +146,7 @@ public class Arena : MonoBehaviour {
             WaitingPanel.SetActive(true);
             // Waits 45 seconds minus the amount TimeLeft is below zero. For example, -10 gives a
             // 35 s wait.
-            TimeLeft = 45 - index.QuizList[0].TimeLeft * -1;
+            TimeLeft = 45 - battleData.QuizList[0].TimeLeft * -1;
             return;
         }
        
