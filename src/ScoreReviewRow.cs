@@ -30,7 +30,7 @@ public class ScoreReviewRow : MonoBehaviour {
 	
 	public void Setup(ScoreReviewPanel panel, CognifightResult resultData, int num, int placed, bool ours) {
         
-        Debug.Log(("Load Up: CountryCodes/" + resultData.CountryCode.ToLower()));
+        Debug.Log("Load Up: CountryCodes/" + resultData.CountryCode.ToLower());
         // The flag is looked up by the lowercased country code under Resources/CountryCodes. If no
         // sprite matches, the image keeps whatever sprite it already showed.
         Sprite sprite = Resources.Load<Sprite>("CountryCodes/" + resultData.CountryCode.ToLower());
